@@ -224,9 +224,9 @@ namespace DatabaseManager
                     // Commands that mention the version table itself are not recorded.
                     if (_command.Contains("DatabaseVersion"))
                         return;
-                    // Single quotes in the command are stored as "***", so a command containing
-                    // quotes will not match the later lookup in entryExists.
-                    _databaseAccessLayer.ExecuteModificationQuery("INSERT INTO databaseversion(version, command) VALUES ('" + (_version ?? "").Replace("'", "''") + "', '" + _command.Replace("'", "***") + "')");
+                    // Single quotes in the command are stored as "*****", as the script writes
+                    // them, so entryExists finds the command again on the next run.
+                    _databaseAccessLayer.ExecuteModificationQuery("INSERT INTO databaseversion(version, command) VALUES ('" + (_version ?? "").Replace("'", "''") + "', '" + _command.Replace("'", "*****") + "')");
                 }
                 else
                     return;

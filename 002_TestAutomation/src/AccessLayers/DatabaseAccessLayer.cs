@@ -19,6 +19,7 @@ namespace TestAutomation.AccessLayers
         private SqlCommand _sqlCommand;
         private DatabaseConnectionParameters _databaseConnectionParameters;
         private int _identityValueOfInsert;
+        private ArrayList _queryParameters;
 
         /// <summary>
         /// Reads server, database and credentials from DatabaseConnectionParameters and builds the
@@ -205,6 +206,23 @@ namespace TestAutomation.AccessLayers
         }
 
         /// <summary>
+        /// Runs the query with its values passed as parameters, given as in
+        /// assembleStoredProcedureParameters: names at even positions, values at odd ones.
+        /// </summary>
+        public DataTable GetQueryResultsAsDataTable(object query, ArrayList parameters)
+        {
+            _queryParameters = parameters;
+            try
+            {
+                return GetQueryResultsAsDataTable(query);
+            }
+            finally
+            {
+                _queryParameters = null;
+            }
+        }
+
+        /// <summary>
         /// The "SELECT COUNT(*) FROM" test here is case-sensitive, unlike in
         /// GetQueryResultsAsString. A count query yields one unnamed column with one row.
         /// </summary>
@@ -221,12 +239,14 @@ namespace TestAutomation.AccessLayers
                 if (!((string) query).Contains(testForSelectCount))
                 {
                     _sqlCommand = new SqlCommand((string) query, _sqlConnection);
+                    assembleStoredProcedureParameters(_queryParameters);
                     SqlDataReader reader = _sqlCommand.ExecuteReader();
                     returnTable.Load(reader);
                 }
                 else
                 {
                     _sqlCommand = new SqlCommand((string) query, _sqlConnection);
+                    assembleStoredProcedureParameters(_queryParameters);
                     if (returnTable.Columns.Count == 0)
                         returnTable.Columns.Add();
                     returnTable.Rows.Add(_sqlCommand.ExecuteScalar());
@@ -474,6 +494,23 @@ namespace TestAutomation.AccessLayers
         }
 
         /// <summary>
+        /// Runs the modification with its values passed as parameters, given as in
+        /// assembleStoredProcedureParameters.
+        /// </summary>
+        public void ExecuteModificationQuery(object query, ArrayList parameters)
+        {
+            _queryParameters = parameters;
+            try
+            {
+                ExecuteModificationQuery(query);
+            }
+            finally
+            {
+                _queryParameters = null;
+            }
+        }
+
+        /// <summary>
         /// Only statements that start with UPDATE, INSERT or DELETE, or that contain ALTER, "CREATE
         /// " or "USE ", are run. Anything else returns without effect. ALTER is matched after tabs
         /// and line breaks are removed; the other keywords are matched on the raw text.
@@ -507,6 +544,7 @@ namespace TestAutomation.AccessLayers
                         // FormatException when the insert produced no identity value.
                         query = ((string)query) + "; SELECT @@identity";
                         _sqlCommand = new SqlCommand((string)query, _sqlConnection);
+                        assembleStoredProcedureParameters(_queryParameters);
                         IdentityValueOfInsert = int.Parse(_sqlCommand.ExecuteScalar().ToString());
                         _sqlConnection.Close();
                         return;
@@ -514,6 +552,7 @@ namespace TestAutomation.AccessLayers
                     else
                     {
                         _sqlCommand = new SqlCommand((string)query, _sqlConnection);
+                        assembleStoredProcedureParameters(_queryParameters);
                         _sqlCommand.ExecuteNonQuery();
                         _sqlConnection.Close();
                     }

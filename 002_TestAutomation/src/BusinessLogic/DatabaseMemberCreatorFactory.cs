@@ -136,8 +136,7 @@ namespace TestAutomation.BusinessLogic
             }
             else if (tableName == "TESTUSER")
             {
-                // The stored password is decrypted before it is handed to the security object.
-                CryptorEngine crypt = new CryptorEngine();
+                // The stored password is handed to the security object as stored; it decrypts it.
                 //Build a security object with the values of the test user
                 Security.Security securityObj = new Security.Security();
                 securityObj.ID = Int32.Parse(row["id"].ToString());
@@ -146,7 +145,7 @@ namespace TestAutomation.BusinessLogic
                 // The email address is stored before this call because it is passed in again as
                 // the last argument.
                 securityObj.SetNonLoggedInUserAttributes(securityObj.GetCorrectedDatabaseData(row["FirstName"].ToString()), securityObj.GetCorrectedDatabaseData(row["LastName"].ToString()),
-                                                         securityObj.GetCorrectedDatabaseData(row["username"].ToString()), crypt.Decrypt(row["password"].ToString(), true), securityObj.EmailAddress);
+                                                         securityObj.GetCorrectedDatabaseData(row["username"].ToString()), row["password"].ToString(), securityObj.EmailAddress);
                 return securityObj;
             }
             else if (tableName == "SYSTEMVALUE")

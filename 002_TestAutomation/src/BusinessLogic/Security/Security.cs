@@ -9,7 +9,7 @@ namespace TestAutomation.BusinessLogic.Security
 {
     public class Security : DatabaseMember
     {
-        public Security() : base("SECURITY")
+        public Security() : base("TESTUSER")
         {
             _isLoggedIn = false;
             _cryptor = new CryptorEngine();
@@ -163,6 +163,11 @@ namespace TestAutomation.BusinessLogic.Security
                 _databaseAccessLayer.ExecuteModificationQuery("INSERT INTO testuser (firstname, lastname, username, password, emailaddress) VALUES ('" + GetCorrectedUserInput(_firstName) + "', '" + GetCorrectedUserInput(_lastName) + "', '" + EscapeSqlValue(_username) + "', '" + EscapeSqlValue(_cryptor.Encrypt(_password, true)) + "', '" + EscapeSqlValue(_emailAddress) + "')");
                 this._id = _databaseAccessLayer.IdentityValueOfInsert;
             }
+        }
+
+        public override void Insert()
+        {
+            Create();
         }
 
         public override void Update()
