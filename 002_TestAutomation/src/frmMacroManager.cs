@@ -85,11 +85,12 @@ namespace TestAutomation
         {
             Macro nm = new Macro();
             nm.ID = 0;
-            nm.ParentJob = _selectedMacro.ParentJob;
+            nm.ParentJob = _selectedMacro == null ? null : _selectedMacro.ParentJob;
             nm.Name = "New Macro";
             nm.SortOrder = 0;
 
             nm.Save();
+            _allMacros = new MacroCollection();
             setComboDataSource();
         }
         void onBtnUpArrowClick(object sender, EventArgs e)
@@ -297,7 +298,7 @@ namespace TestAutomation
             else if (cmbActionType.Text == "ModifyControl")
             {
                 sa = new StepArgument();
-                sa.ArgumentString = txtArguments1.Text + ";" + txtArguments2.Text;
+                sa.ArgumentString = txtArguments1.Text + ";" + txtArguments2.Text + ";" + txtArguments3.Text;
                 sa.Order = 0;
 
                 s = new Step(_selectedMacro);
@@ -330,7 +331,7 @@ namespace TestAutomation
                 s.Name = txtStepName.Text;
                 s.ParentMacro = _selectedMacro;
                 s.SortOrder = _selectedMacro.ListOfSteps.ListOfSteps.Count;
-                s.Type = StepType.Sleep;
+                s.Type = StepType.BringApplicationToFront;
                 s.Save(_selectedMacro, sa);
             }
             else if (cmbActionType.Text == "EnsureScreenTitle")
