@@ -269,4 +269,13 @@
     <command>INSERT INTO testuser_project(testuser_fk, project_fk) SELECT testuser.id, project.id FROM testuser, project WHERE testuser.username=*****admin***** AND project.name=*****First Project*****</command>
     <version>1.0.35</version>
   </entry>
+  <entry>
+    <command>CREATE TABLE [dbo].[defect_requirement] (
+      [id] [int] IDENTITY(1,1) NOT NULL,
+      [defect_fk] [int] NOT NULL,
+      [requirement_fk] [int] NOT NULL,
+      CONSTRAINT [PK_defect_requirement] PRIMARY KEY CLUSTERED ([id] ASC)
+    ) ON [PRIMARY]</command>
+    <version>1.0.36</version>
+  </entry>
 </database>

@@ -85,7 +85,7 @@ namespace SqlServerStandIn
             text = Regex.Replace(text, "\\bON\\s+\"PRIMARY\"", "", Options);
             Match top = Regex.Match(text, @"^\s*SELECT\s+TOP\s*\(?\s*(\d+)\s*\)?", Options);
             if (top.Success)
-                text = "SELECT" + text.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;
+                text = "SELECT " + text.Substring(top.Length) + " LIMIT " + top.Groups[1].Value;
             return Regex.Replace(text, "\u0001(\\d+)\u0001", m => literals[int.Parse(m.Groups[1].Value)]);
         }
 

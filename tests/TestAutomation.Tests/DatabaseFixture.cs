@@ -27,19 +27,16 @@ namespace TestAutomation.Tests
             _server = new TdsServer(0, Path.Combine(Folder, "data"), SaPassword);
             _server.Start();
             ServerName = "127.0.0.1," + _server.Port;
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "testautomation.sql"), Path.Combine(Folder, "testautomation.sql"));
             Assert.Equal(0, RunDatabaseManager(Folder, "TestAutomation"));
             SetConfig("appSettings", section => ((AppSettingsSection)section).Settings["Server"].Value = ServerName);
         }
 
         /// <summary>
-        /// Runs DatabaseManager.exe in the folder, with the script of this build unless the folder
-        /// holds one, and returns its exit code.
+        /// Runs DatabaseManager.exe in the folder as a user does and returns its exit code.
         /// </summary>
         public int RunDatabaseManager(string folder, string database)
         {
-            string script = Path.Combine(folder, "testautomation.sql");
-            if (!File.Exists(script))
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "testautomation.sql"), script);
             ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "DatabaseManager.exe") + "\" "
                                                           + ServerName + " " + database + " sa " + SaPassword);
             start.WorkingDirectory = folder;

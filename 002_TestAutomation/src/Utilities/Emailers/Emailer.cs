@@ -22,6 +22,7 @@ namespace TestAutomation.Utilities.Emailers
         {
             _loggedInUser = loggedInUser;
             _settings = settings;
+            _body = string.Empty;
         }
 
         public string ToEmailAddress
@@ -34,6 +35,12 @@ namespace TestAutomation.Utilities.Emailers
         {
             get { return _subject; }
             set { _subject = value; }
+        }
+
+        public string Body
+        {
+            get { return _body; }
+            set { _body = value; }
         }
 
         public string FromName

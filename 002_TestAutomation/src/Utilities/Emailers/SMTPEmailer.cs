@@ -32,9 +32,8 @@ namespace TestAutomation.Utilities.Emailers
                     // Only the part of the login before "@" is sent as the user name; a login
                     // without "@" is used whole.
                     NetworkCredential credentials = new NetworkCredential(_settings.EmailLogin.Split('@')[0], _password);
-                    // Setting Credentials afterwards replaces the default credentials, so the
-                    // explicit login is what is used.
-                    smtp.UseDefaultCredentials = true;
+                    // The explicit login is what is used; Mono's SmtpClient takes no default
+                    // credentials.
                     smtp.Credentials = credentials;
                     smtp.Send(mailMsg);
                     

@@ -1,0 +1,64 @@
+using System;
+using System.IO;
+using TestAutomation.AccessLayers;
+using Xunit;
+
+namespace TestAutomation.Tests
+{
+    [Collection("Database")]
+    public class DatabaseManagerTests
+    {
+        private readonly DatabaseFixture _database;
+
+        public DatabaseManagerTests(DatabaseFixture database)
+        {
+            _database = database;
+        }
+
+        [Fact]
+        public void ARunOnAnUpToDateDatabaseChangesNothingAndKeepsTheEditedConfig()
+        {
+            string config = Path.Combine(_database.Folder, "TestAutomation.exe.config");
+            string log = Path.Combine(_database.Folder, "DBManager.log");
+            Assert.Contains("<add key=\"Server\" value=\"" + _database.ServerName + "\"/>", File.ReadAllText(config));
+            Assert.False(File.Exists(log));
+            File.WriteAllText(config, File.ReadAllText(config).Replace("PASSWORD_PLACEHOLDER", "Automation1"));
+            string edited = File.ReadAllText(config);
+
+            DatabaseAccessLayer database = new DatabaseAccessLayer();
+            Func<string> rows = () => database.GetQueryResultsAsString("SELECT COUNT(*) FROM settings") + " " +
+                                      database.GetQueryResultsAsString("SELECT COUNT(*) FROM systemvalue") + " " +
+                                      database.GetQueryResultsAsString("SELECT COUNT(*) FROM testuser_project");
+            string before = rows();
+            // Unrecorded objects that exist are found by the existence checks and skipped.
+            database.ExecuteModificationQuery("DELETE FROM databaseversion WHERE command LIKE 'CREATE%' OR command LIKE 'ALTER%' OR command LIKE 'sp_addlogin%'");
+            Assert.Equal(0, _database.RunDatabaseManager(_database.Folder, "TestAutomation"));
+            Assert.Equal(before, rows());
+            Assert.Equal(edited, File.ReadAllText(config));
+            Assert.False(File.Exists(log));
+        }
+
+        [Fact]
+        public void ABrokenCommandIsLoggedAndTheCommandsAfterItStillRun()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(_database.Folder, "broken")).FullName;
+            File.WriteAllText(Path.Combine(folder, "testautomation.sql"), "<database>" +
+                "<entry><command>CREATE TABLE [dbo].[DatabaseVersion] ([id] [int] IDENTITY(1,1) NOT NULL, [version] [nvarchar](50) NULL, [command] [nvarchar](max) NULL)</command><version>1</version></entry>" +
+                "<entry><command>CREATE TABLE [dbo].[broken] ([id] [int] NOT NULL,</command><version>2</version></entry>" +
+                "<entry><command>CREATE TABLE [dbo].[after] ([id] [int] NOT NULL)</command><version>3</version></entry></database>");
+            Assert.Equal(0, _database.RunDatabaseManager(folder, "Broken"));
+            Assert.Contains("] Error updating database: Error in chooseBetweenQueryAndStoredProcedure() [CREATE TABLE [dbo].[broken]",
+                            File.ReadAllText(Path.Combine(folder, "DBManager.log")));
+            DatabaseAccessLayer broken = new DatabaseAccessLayer(_database.ServerName, "Broken", "sa", DatabaseFixture.SaPassword);
+            Assert.True(broken.TableExists("after"));
+            Assert.False(broken.TableExists("broken"));
+        }
+
+        [Fact]
+        public void AMissingScriptIsReportedWithANonZeroExitCode()
+        {
+            string folder = Directory.CreateDirectory(Path.Combine(_database.Folder, "empty")).FullName;
+            Assert.Equal(1, _database.RunDatabaseManager(folder, "TestAutomation"));
+        }
+    }
+}
