@@ -35,8 +35,7 @@ namespace TestAutomation.Tests
             Assert.True(errorShown);
             Assert.True(main.Enabled);
 
-            ComboBox projects = Ui.Find<ComboBox>(main, "_cmbProjects");
-            projects.SelectedIndex = projects.Items.Cast<Project>().ToList().FindIndex(p => p.ID == data.Project.ID);
+            choose(main, data.Project);
             ListBox requirements = Ui.Find<ListBox>(main, "_lbRequirements");
             Assert.Equal(new object[] { "1.  Main window requirement" }, requirements.Items.Cast<object>());
             requirements.SelectedIndex = 0;
@@ -79,8 +78,7 @@ namespace TestAutomation.Tests
         {
             TestData data = new TestData("Step editor");
             frmProjectManagement main = Ui.LogIn();
-            ComboBox projects = Ui.Find<ComboBox>(main, "_cmbProjects");
-            projects.SelectedIndex = projects.Items.Cast<Project>().ToList().FindIndex(p => p.ID == data.Project.ID);
+            choose(main, data.Project);
             TestCaseStepListBox steps = Ui.Find<TestCaseStepListBox>(main, "_lbSteps");
 
             edit(main, steps, "Login" + Separator + "Type the user's name", Keys.Control | Keys.S);
@@ -94,6 +92,12 @@ namespace TestAutomation.Tests
             Assert.Equal("Login", stored.Name);
             Assert.Equal("Type the user's name", stored.StepDescription);
             main.Close();
+        }
+
+        private static void choose(frmProjectManagement main, Project project)
+        {
+            ComboBox projects = Ui.Find<ComboBox>(main, "_cmbProjects");
+            projects.SelectedIndex = projects.Items.Cast<Project>().ToList().FindIndex(p => p.ID == project.ID);
         }
 
         private static void edit(frmProjectManagement main, TestCaseStepListBox steps, string text, Keys keys)
@@ -112,8 +116,7 @@ namespace TestAutomation.Tests
         {
             TestData data = new TestData("Defect note");
             frmProjectManagement main = Ui.LogIn();
-            ComboBox projects = Ui.Find<ComboBox>(main, "_cmbProjects");
-            projects.SelectedIndex = projects.Items.Cast<Project>().ToList().FindIndex(p => p.ID == data.Project.ID);
+            choose(main, data.Project);
             Ui.Find<ListBox>(main, "_lbDefects").SelectedIndex = 0;
             string signature = null;
             Ui.WhileModal(() =>
