@@ -29,7 +29,7 @@ namespace TestAutomation.Tests
             screen.Controls.Add(ok);
             screen.Show();
             screen.Activate();
-            Ui.Pump();
+            Ui.Pump(1000);
             name.Focus();
             UIAccess ui = new UIAccess();
 
