@@ -393,8 +393,7 @@ namespace SqlServerStandIn
             {
                 if (values != null)
                     foreach (KeyValuePair<string, object> value in values)
-                        if (sql.IndexOf(value.Key, StringComparison.OrdinalIgnoreCase) >= 0)
-                            command.Parameters.Add(new SqliteParameter(value.Key, value.Value));
+                        command.Parameters.Add(new SqliteParameter(value.Key, value.Value));
                 using (SqliteDataReader reader = command.ExecuteReader())
                 {
                     SqlResult result = new SqlResult();
