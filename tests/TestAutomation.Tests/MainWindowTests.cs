@@ -1,8 +1,12 @@
 using System;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
+using System.Threading;
 using System.Windows.Forms;
 using TestAutomation.BusinessLogic;
 using TestAutomation.BusinessLogic.Projects;
+using TestAutomation.BusinessLogic.Projects.Collections;
 using TestAutomation.Controls.ListBoxes;
 using TestAutomation.UI;
 using TestAutomation.UI.Reports;
@@ -45,32 +49,38 @@ namespace TestAutomation.Tests
             testCases.SelectedIndex = 0;
             Assert.Equal("Open", Ui.Find<ListBox>(main, "_lbSteps").Items.Cast<TestCaseStep>().Single().Name);
             Assert.Equal("First run", Ui.Find<ListBox>(main, "_lbRuns").Items.Cast<TestCaseRun>().Single().Description);
+
+            choose(main, new ProjectCollection().ListOfProjects.Single(p => p.Name == "First Project"));
+            Assert.Empty(Ui.Find<ListBox>(main, "_lbSteps").Items);
+            Assert.Empty(Ui.Find<ListBox>(main, "_lbRuns").Items);
             main.Close();
         }
 
         [Fact]
         public void ClosingTheLoginWithoutLoggingInEndsTheApplication()
         {
-            frmProjectManagement main = new frmProjectManagement();
-            bool noticeShown = false;
-            Ui.WhileModal(() =>
-                          {
-                              frmLogin login = Ui.Open<frmLogin>();
-                              if (login != null)
-                                  login.BeginInvoke(new Action(login.Close));
-                              return login != null;
-                          },
-                          () =>
-                          {
-                              Form notice = Ui.Open<Form>(f => f.GetType().Name == "MessageBoxForm");
-                              if (notice != null)
-                                  notice.Close();
-                              return noticeShown = notice != null;
-                          });
-            main.Show();
-            Ui.Pump();
-            Assert.True(noticeShown);
-            Assert.False(main.Visible);
+            ProcessStartInfo start = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "TestAutomation.exe") + "\"");
+            start.UseShellExecute = false;
+            using (Process application = Process.Start(start))
+            {
+                try
+                {
+                    // The window manager closes the login, as Alt+F4 does for a user; the notice
+                    // that follows has no title, and Return answers its OK.
+                    Assert.NotNull(Ui.Xdotool("search --sync --onlyvisible --name \"^TestAutomation Login$\" windowactivate --sync key alt+F4"));
+                    string active = null;
+                    for (DateTime deadline = DateTime.Now.AddSeconds(10); active != string.Empty && DateTime.Now < deadline; Thread.Sleep(100))
+                        active = Ui.Xdotool("getactivewindow getwindowname");
+                    Assert.Equal(string.Empty, active);
+                    Ui.Xdotool("key Return");
+                    Assert.True(application.WaitForExit(10000));
+                }
+                finally
+                {
+                    if (!application.HasExited)
+                        application.Kill();
+                }
+            }
         }
 
         [Fact]
@@ -81,13 +91,12 @@ namespace TestAutomation.Tests
             choose(main, data.Project);
             TestCaseStepListBox steps = Ui.Find<TestCaseStepListBox>(main, "_lbSteps");
 
-            edit(main, steps, "Login" + Separator + "Type the user's name", Keys.Control | Keys.S);
-            Assert.False(main.StepEditorIsOpen);
+            edit(main, steps, "Login" + Separator + "Type the user's name", "ctrl+s");
             Assert.Equal("Login", ((TestCaseStep)steps.Items[0]).Name);
             TestCaseStep stored = (TestCaseStep)data.TestCase.Steps.ListOfMembers.Single();
             Assert.Equal("Type the user's name", stored.StepDescription);
 
-            edit(main, steps, "Changed" + Separator + "Changed", Keys.Escape);
+            edit(main, steps, "Changed" + Separator + "Changed", "Escape");
             stored = (TestCaseStep)data.TestCase.Steps.ListOfMembers.Single();
             Assert.Equal("Login", stored.Name);
             Assert.Equal("Type the user's name", stored.StepDescription);
@@ -100,15 +109,18 @@ namespace TestAutomation.Tests
             projects.SelectedIndex = projects.Items.Cast<Project>().ToList().FindIndex(p => p.ID == project.ID);
         }
 
-        private static void edit(frmProjectManagement main, TestCaseStepListBox steps, string text, Keys keys)
+        private static void edit(frmProjectManagement main, TestCaseStepListBox steps, string text, string keys)
         {
             steps.SelectedIndex = 0;
             Ui.Raise(steps, "OnDoubleClick", EventArgs.Empty);
             Assert.True(main.StepEditorIsOpen);
             RichTextBox editor = Ui.Find<Panel>(main, "_pnlStepEditor").Controls.OfType<RichTextBox>().Single();
             editor.Text = text;
-            Ui.Raise(editor, "OnKeyDown", new KeyEventArgs(keys));
+            // The click and the keys come through the X display, as a user's do.
+            System.Drawing.Point inside = editor.PointToScreen(new System.Drawing.Point(editor.Width / 2, editor.Height / 2));
+            Ui.Xdotool("mousemove " + inside.X + " " + inside.Y + " click 1 key " + keys);
             Ui.Pump(100);
+            Assert.False(main.StepEditorIsOpen);
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
 using System.Threading;
@@ -89,6 +90,23 @@ namespace TestAutomation.Tests
             main.Show();
             Pump();
             return main;
+        }
+
+        /// <summary>
+        /// Runs xdotool on the X display, as a user's keys and window manager act on a program of
+        /// its own; returns what it prints, or null when it fails or takes over 30 seconds.
+        /// </summary>
+        public static string Xdotool(string arguments)
+        {
+            ProcessStartInfo start = new ProcessStartInfo("xdotool", arguments);
+            start.UseShellExecute = false;
+            start.RedirectStandardOutput = true;
+            using (Process process = Process.Start(start))
+            {
+                if (!process.WaitForExit(30000))
+                    process.Kill();
+                return process.HasExited && process.ExitCode == 0 ? process.StandardOutput.ReadToEnd().Trim() : null;
+            }
         }
 
         public static bool AnswerLogin(string password)

@@ -29,11 +29,13 @@ namespace TestAutomation.UI
 
         private void onFormLoad(object sender, EventArgs e)
         {
-            // Closing the login without logging in ends the application through frmLogin itself.
+            // Closing the login without logging in ends the application: frmLogin tells the user and
+            // calls Application.Exit, which under Mono disposes this form before Application.Run's
+            // loop has started, so that loop would never end; the process ends here instead.
             frmLogin login = new frmLogin();
             login.ShowDialog();
             if (!login.IsLoggedIn)
-                return;
+                Environment.Exit(0);
             // Under Mono a dialog that hides itself instead of closing leaves this form disabled.
             Enabled = true;
 
@@ -56,6 +58,10 @@ namespace TestAutomation.UI
 
             _lbDefects.DataSource = new DefectCollection(project).ListOfMembers;
             _lbDefects.DisplayMember = "Name";
+            // Steps and runs are those of the chosen test case: choosing one fills them again, and a
+            // project without test cases leaves them empty.
+            _lbSteps.DataSource = null;
+            _lbRuns.DataSource = null;
             _lbTestCases.DataSource = project.TestCases.ListOfMembers;
             _lbTestCases.DisplayMember = "Name";
         }

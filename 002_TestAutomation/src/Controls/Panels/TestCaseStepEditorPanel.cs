@@ -86,6 +86,9 @@ namespace TestAutomation.Controls.Panels
             frmProjectManagement parentForm = (frmProjectManagement)this.FindForm();
             parentForm.StepEditorIsOpen = false;
             _isHidden = true;
+            // The step list takes the focus before the text box goes; under Mono the form's focus
+            // would otherwise stay with the disposed text box and no key would reach the window.
+            _owner.Focus();
             _editorTextBox.Hide();
             _owner.SelectedIndex = -1;
             _editorTextBox.Dispose();
