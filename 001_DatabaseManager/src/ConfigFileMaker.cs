@@ -18,11 +18,11 @@ namespace DatabaseManager {
             text += System.Environment.NewLine;
             text += "   <appSettings>";
             text += System.Environment.NewLine;
-            // Server and database are inserted without escaping, so a quote or angle bracket in
-            // them makes the XML invalid.
-            text += "      <add key=\"Server\" value=\"" + server + "\"/>";
+            // Server and database are escaped, so a quote, ampersand or angle bracket in them
+            // keeps the XML valid.
+            text += "      <add key=\"Server\" value=\"" + System.Security.SecurityElement.Escape(server) + "\"/>";
             text += System.Environment.NewLine;
-            text += "      <add key=\"Database\" value=\"" + database + "\"/>";
+            text += "      <add key=\"Database\" value=\"" + System.Security.SecurityElement.Escape(database) + "\"/>";
             text += System.Environment.NewLine;
             text += "      <add key=\"User\" value=\"AutomationUser\"/>";
             text += System.Environment.NewLine;

@@ -54,9 +54,8 @@ namespace DatabaseManager
             {
                 if (Command.ToUpper().Contains("CREATE TABLE"))
                 {
-                    // The split is case-sensitive although the test above is not, so a lowercase
-                    // "create table" leaves array with one element and the index throws.
-                    String[] array = Regex.Split(Command, "CREATE TABLE ");
+                    // The split ignores case as the test above does, so "create table" is found too.
+                    String[] array = Regex.Split(Command, "CREATE TABLE ", RegexOptions.IgnoreCase);
                     String tableName = Regex.Split(array[1], " ")[0];
                     // Strips the schema prefix and brackets, e.g. "[dbo].[Run]" becomes "Run", to
                     // match TABLE_NAME.
@@ -68,7 +67,7 @@ namespace DatabaseManager
                 }
                 else if (Command.ToUpper().Contains("CREATE INDEX"))
                 {
-                    String[] array = Regex.Split(Command, "CREATE INDEX ");
+                    String[] array = Regex.Split(Command, "CREATE INDEX ", RegexOptions.IgnoreCase);
                     String indexName = Regex.Split(array[1], " ")[0];
                     indexName = indexName.Replace("[", "");
                     indexName = indexName.Replace("]", "");
@@ -77,7 +76,7 @@ namespace DatabaseManager
                 }
                 else if (Command.ToUpper().Contains("CONSTRAINT") && (!Command.ToUpper().Contains("PRIMARY KEY")))
                 {
-                    String[] array = Regex.Split(Command, "CONSTRAINT ");
+                    String[] array = Regex.Split(Command, "CONSTRAINT ", RegexOptions.IgnoreCase);
                     String constraintName = Regex.Split(array[1], " ")[0];
                     constraintName = constraintName.Replace("[", "");
                     constraintName = constraintName.Replace("]", "");
@@ -85,7 +84,7 @@ namespace DatabaseManager
                 }
                 else if (Command.ToUpper().Contains("CONSTRAINT") && (Command.ToUpper().Contains("PRIMARY KEY")))
                 {
-                    String[] array = Regex.Split(Command, "CONSTRAINT ");
+                    String[] array = Regex.Split(Command, "CONSTRAINT ", RegexOptions.IgnoreCase);
                     String constraintName = Regex.Split(array[1], " ")[0];
                     constraintName = constraintName.Replace("[", "");
                     constraintName = constraintName.Replace("]", "");
@@ -146,9 +145,8 @@ namespace DatabaseManager
         {
             try
             {
-                // "ADDLOGIN" is matched without the "SP_" prefix, so any command containing it
-                // goes through the login path.
-                if (Command.ToUpper().Contains("ADDLOGIN"))
+                // Only a command naming sp_addlogin goes through the login path.
+                if (Command.ToUpper().Contains("SP_ADDLOGIN"))
                 {
                     String userName = Regex.Split(Regex.Split(Command, "@loginame=")[1], ",")[0];
                     // The password is everything after "@passwd=", so it must be the last argument
@@ -163,7 +161,7 @@ namespace DatabaseManager
                 }
                 else if (Command.ToUpper().Contains("SP_ADDUSER"))
                 {
-                    String userName = Regex.Split(Command, "sp_adduser @loginame=")[1];
+                    String userName = Regex.Split(Command, @"sp_adduser\s+@loginame\s*=\s*", RegexOptions.IgnoreCase)[1];
                     _databaseAccessLayer.AddDatabaseLogin(userName);
                 }
                 else if (Command.ToUpper().Contains("SP_ADDROLEMEMBER"))
@@ -189,8 +187,8 @@ namespace DatabaseManager
         {
             try
             {
-                // Quotes are doubled so the command text can sit inside the SQL literal.
-                int number = Int32.Parse(_databaseAccessLayer.GetQueryResultsAsString("SELECT COUNT(*) FROM databaseversion WHERE command='" + _command.Replace("'", "''") + "'"));
+                // Quotes are looked up as "*****", the form addCommandToDatabaseVersion stores them in.
+                int number = Int32.Parse(_databaseAccessLayer.GetQueryResultsAsString("SELECT COUNT(*) FROM databaseversion WHERE command='" + _command.Replace("'", "*****") + "'"));
                 return (number > 0);
             }
             catch (Exception e)
@@ -279,26 +277,33 @@ namespace DatabaseManager
             String commandValue = String.Empty;
             String name = String.Empty;
             String version = String.Empty;
-            while (reader.Read())
+            try
             {
-                // The current element name is tracked so that text nodes can be attributed to it.
-                if ((reader.NodeType == XmlNodeType.Element) || (reader.NodeType == XmlNodeType.EndElement))
-                    name = reader.Name;
-                else if (reader.NodeType == XmlNodeType.Text)
+                while (reader.Read())
                 {
-                    if (name.ToUpper() == "COMMAND")
-                        commandValue += reader.Value;
-                    else if (name.ToUpper() == "VERSION")
+                    // The current element name is tracked so that text nodes can be attributed to it.
+                    if ((reader.NodeType == XmlNodeType.Element) || (reader.NodeType == XmlNodeType.EndElement))
+                        name = reader.Name;
+                    else if (reader.NodeType == XmlNodeType.Text)
                     {
-                        version = reader.Value;
-                        DatabaseModification modification = new DatabaseModification(commandValue, version, _user, _password, _server, _database);
-                        // Resets both values so the next entry starts empty.
-                        version = String.Empty;
-                        commandValue = String.Empty;
+                        if (name.ToUpper() == "COMMAND")
+                            commandValue += reader.Value;
+                        else if (name.ToUpper() == "VERSION")
+                        {
+                            version = reader.Value;
+                            DatabaseModification modification = new DatabaseModification(commandValue, version, _user, _password, _server, _database);
+                            // Resets both values so the next entry starts empty.
+                            version = String.Empty;
+                            commandValue = String.Empty;
+                        }
                     }
                 }
             }
-            reader.Close();
+            finally
+            {
+                // The script file is closed even when it is not well-formed XML.
+                reader.Close();
+            }
         }
     }
 }

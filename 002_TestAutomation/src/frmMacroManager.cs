@@ -24,8 +24,8 @@ namespace TestAutomation
 
         void onLbStepsDoubleClick(object sender, EventArgs e)
         {
-            // SelectedItem is null when no step is highlighted, so the editor is then given a null
-            // step.
+            // SelectedItem is null when no step is highlighted, and there is then no step to edit.
+            if (lbSteps.SelectedItem == null) return;
             _selectedStep = (Step)lbSteps.SelectedItem;
 
             frmStepEditor f = new frmStepEditor(_selectedStep);
@@ -33,16 +33,21 @@ namespace TestAutomation
 
             //When the step editor closes, reload all macros and set the selected macro
             _allMacros = new MacroCollection();
+            Macro oldMacro = _selectedMacro;
+            // The combo is bound to the new collection too, so a later choice in it gives the new
+            // Macro objects. Rebinding changes the combo's selection.
+            setComboDataSource();
             // The new collection holds new Macro objects, so the old selection is matched by ID.
             // Keeping the old reference would show stale steps.
             foreach (Macro m in _allMacros)
             {
-                if (m.ID == _selectedMacro.ID)
+                if (m.ID == oldMacro.ID)
                 {
                     _selectedMacro = m;
                     break;
                 }
             }
+            cmbMacroList.SelectedItem = _selectedMacro;
 
             setStepListBoxDataSource();
         }
@@ -95,6 +100,8 @@ namespace TestAutomation
         }
         void onBtnUpArrowClick(object sender, EventArgs e)
         {
+            // With no step chosen there is nothing to move.
+            if (lbSteps.SelectedItem == null) return;
             // After the list is reloaded and rebound, the items are new objects, so the step is
             // kept here and found again by ID.
             Step oldStep = _selectedStep;
@@ -108,6 +115,7 @@ namespace TestAutomation
 
         void onBtnDownArrowClick(object sender, EventArgs e)
         {
+            if (lbSteps.SelectedItem == null) return;
             Step oldStep = _selectedStep;
             _selectedStep.RaiseSortOrder();
             _selectedMacro.InitializeListOfSteps();
@@ -182,9 +190,11 @@ namespace TestAutomation
             }
             else if (cmbActionType.Text == "ModifyControl")
             {
-                // This returns without touching labels, notes or visibility, so the fields from
-                // the previous type stay on screen.
-                return;
+                lblArguments1.Text = "Screen Title";
+                lblArguments2.Text = "Text Box";
+                lblArguments3.Text = "Text";
+                rtxtNotes.Text = "This adds the text to the named text box on the screen whose title contains the screen title";
+                setArgumentControlVisibility(ArgumentVisibilityState.Argument1And2And3);
             }
             else if (cmbActionType.Text == "ClickButton")
             {
@@ -194,7 +204,7 @@ namespace TestAutomation
             }
             else if (cmbActionType.Text == "BringApplicationToFront")
             {
-                // This returns without touching the fields, in the same way as ModifyControl.
+                // This returns without touching the fields; its one argument box is always shown.
                 return;
             }
             else if (cmbActionType.Text == StepType.LogCurrentScreen.ToString())
@@ -422,7 +432,8 @@ namespace TestAutomation
         void onBtnDeleteStepClick(object sender, EventArgs e)
         {
             // After Delete the steps are reloaded and rebound. The remaining steps keep whatever
-            // sort orders Delete leaves them.
+            // sort orders Delete leaves them. With no step chosen there is nothing to delete.
+            if (lbSteps.SelectedItem == null) return;
             _selectedStep.Delete();
             _selectedMacro.InitializeListOfSteps();
             setStepListBoxDataSource();

@@ -23,6 +23,15 @@ namespace CrystalDecisions.CrystalReports.Engine
             _fileName = fileName;
         }
 
+        /// <summary>
+        /// Lets go of the loaded report; its file and tables are gone until the next Load.
+        /// </summary>
+        public void Close()
+        {
+            _database = new Database();
+            _fileName = null;
+        }
+
         public string FileName
         {
             get { return _fileName; }

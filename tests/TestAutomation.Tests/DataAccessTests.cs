@@ -30,7 +30,7 @@ namespace TestAutomation.Tests
             int id = database.IdentityValueOfInsert;
             database.ExecuteModificationQuery("INSERT INTO job(name) VALUES (@name)", new ArrayList { "@name", "Week's end" });
             Assert.Equal(id + 1, database.IdentityValueOfInsert);
-            Assert.Equal("NightlyWeek's end", database.GetQueryResultsAsString("SELECT name FROM job ORDER BY id"));
+            Assert.Equal("NightlyWeek's end", database.GetQueryResultsAsString("select name from job order by id"));
             Assert.Equal("2", database.GetQueryResultsAsString("select count(*) FROM job"));
             DataTable job = database.GetQueryResultsAsDataTable("SELECT id, isactive FROM job WHERE name=@name", new ArrayList { "@name", "WEEK'S END" });
             Assert.Equal(new object[] { id + 1, true }, job.Rows[0].ItemArray);

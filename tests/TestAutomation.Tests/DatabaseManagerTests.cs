@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using TestAutomation.AccessLayers;
 using Xunit;
 
@@ -45,13 +47,20 @@ namespace TestAutomation.Tests
             File.WriteAllText(Path.Combine(folder, "testautomation.sql"), "<database>" +
                 "<entry><command>CREATE TABLE [dbo].[DatabaseVersion] ([id] [int] IDENTITY(1,1) NOT NULL, [version] [nvarchar](50) NULL, [command] [nvarchar](max) NULL)</command><version>1</version></entry>" +
                 "<entry><command>CREATE TABLE [dbo].[broken] ([id] [int] NOT NULL,</command><version>2</version></entry>" +
-                "<entry><command>CREATE TABLE [dbo].[after] ([id] [int] NOT NULL)</command><version>3</version></entry></database>");
+                "<entry><command>create table [dbo].[after] ([id] [int] NOT NULL)</command><version>3</version></entry>" +
+                "<entry><command>INSERT INTO [after](id) VALUES ('1')</command><version>4</version></entry>" +
+                "<entry><command>sp_addlogin @loginame=Viewer, @passwd=Viewer1</command><version>5</version></entry>" +
+                "<entry><command>SP_ADDUSER @loginame=Viewer</command><version>6</version></entry></database>");
+            // The second run finds every applied command recorded, whatever its quotes.
             Assert.Equal(0, _database.RunDatabaseManager(folder, "Broken"));
-            Assert.Contains("] Error updating database: Error in chooseBetweenQueryAndStoredProcedure() [CREATE TABLE [dbo].[broken]",
-                            File.ReadAllText(Path.Combine(folder, "DBManager.log")));
+            Assert.Equal(0, _database.RunDatabaseManager(folder, "Broken"));
+            string[] errors = Regex.Split(File.ReadAllText(Path.Combine(folder, "DBManager.log")), "] Error updating database: ").Skip(1).ToArray();
+            Assert.Equal(2, errors.Length);
+            Assert.All(errors, error => Assert.StartsWith("Error in chooseBetweenQueryAndStoredProcedure() [CREATE TABLE [dbo].[broken]", error));
             DatabaseAccessLayer broken = new DatabaseAccessLayer(_database.ServerName, "Broken", "sa", DatabaseFixture.SaPassword);
             Assert.True(broken.TableExists("after"));
             Assert.False(broken.TableExists("broken"));
+            Assert.Equal("1", broken.GetQueryResultsAsString("SELECT COUNT(*) FROM [after]"));
         }
 
         [Fact]

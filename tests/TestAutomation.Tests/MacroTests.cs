@@ -1,6 +1,8 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using TestAutomation.AccessLayers;
+using TestAutomation.BusinessLogic.Jobs;
 using TestAutomation.BusinessLogic.Jobs.Macros;
 using TestAutomation.BusinessLogic.Jobs.Macros.Steps;
 using Xunit;
@@ -29,6 +31,7 @@ namespace TestAutomation.Tests
             frmMacroManager manager = openManager();
             ComboBox macros = Ui.Find<ComboBox>(manager, "cmbMacroList");
             int count = macros.Items.Count;
+            macros.SelectedIndex = -1;
             Ui.Find<Button>(manager, "btnNewMacro").PerformClick();
             Assert.Equal(count + 1, macros.Items.Count);
             Macro created = macros.Items.Cast<Macro>().OrderBy(m => m.ID).Last();
@@ -43,6 +46,7 @@ namespace TestAutomation.Tests
             foreach (StepType type in Enum.GetValues(typeof(StepType)))
             {
                 Ui.Find<ComboBox>(manager, "cmbActionType").SelectedItem = type.ToString();
+                Assert.Equal(type == StepType.ModifyControl || type == StepType.EnsureScreenTitle, Ui.Find<TextBox>(manager, "txtArguments3").Visible);
                 Ui.Find<TextBox>(manager, "txtStepName").Text = type + " step";
                 Ui.Find<TextBox>(manager, "txtArguments1").Text = "a";
                 Ui.Find<TextBox>(manager, "txtArguments2").Text = "b";
@@ -63,6 +67,7 @@ namespace TestAutomation.Tests
         [Fact]
         public void StepsMoveUpAndDownAreDeletedAndAreEditedInTheStepEditor()
         {
+            new Macro { Name = "Another" }.Save();
             Macro macro = new Macro { Name = "Ordering" };
             macro.Save();
             for (int i = 0; i < 3; i++)
@@ -73,6 +78,9 @@ namespace TestAutomation.Tests
             ListBox steps = Ui.Find<ListBox>(manager, "lbSteps");
             Func<string> order = () => string.Join(",", stored(macro.ID).ListOfSteps.ListOfSteps.Select(s => s.Name.Last()));
 
+            steps.SelectedIndex = -1;
+            Ui.Find<Button>(manager, "btnDeleteStep").PerformClick();
+            Assert.Equal("0,1,2", order());
             steps.SelectedIndex = 2;
             Ui.Find<Button>(manager, "btnUpArrow").PerformClick();
             Assert.Equal("0,2,1", order());
@@ -99,7 +107,37 @@ namespace TestAutomation.Tests
             steps.SelectedIndex = 0;
             Ui.Raise(steps, "OnDoubleClick", EventArgs.Empty);
             Assert.Equal("Press enter  [KeyPress: {ENTER}]", ((Step)steps.Items[0]).StepDescription);
+            // A step added after the editor closed is still listed when the macro is chosen again.
+            Ui.Find<ComboBox>(manager, "cmbActionType").SelectedItem = "Log";
+            Ui.Find<Button>(manager, "btnSaveStep").PerformClick();
+            macros.SelectedItem = macros.Items.Cast<Macro>().First(m => m.ID != macro.ID);
+            macros.SelectedItem = macros.Items.Cast<Macro>().Single(m => m.ID == macro.ID);
+            Assert.Equal(3, steps.Items.Count);
             manager.Close();
+        }
+
+        [Fact]
+        public void AJobListsItsMacrosInItsOwnOrder()
+        {
+            DatabaseAccessLayer database = new DatabaseAccessLayer();
+            database.ExecuteModificationQuery("INSERT INTO job(name) VALUES ('Ordered job')");
+            LinqJob job = new LinqJob { ID = database.IdentityValueOfInsert };
+            try
+            {
+                Macro first = new Macro(job) { Name = "First", SortOrder = 0 };
+                Macro second = new Macro(job) { Name = "Second", SortOrder = 1 };
+                first.Save();
+                second.Save();
+                first.SortOrder = 1;
+                first.Save();
+                second.SortOrder = 0;
+                second.Save();
+                Assert.Equal(new[] { "Second", "First" }, new MacroCollection(job).ListOfMacros.Select(m => m.Name));
+            }
+            finally
+            {
+                database.ExecuteModificationQuery("DELETE FROM job WHERE id=" + job.ID);
+            }
         }
     }
 }

@@ -23,6 +23,9 @@ namespace TestAutomation.Tests
         public void AWrongPasswordShowsTheErrorAndTheAdministratorThenSeesTheProjectData()
         {
             TestData data = new TestData("Main window");
+            // Another project's requirement with the same sort order and name.
+            TestData twin = new TestData("Main window's twin");
+            new DatabaseMemberCollection().Add(new Requirement(twin.Project) { Name = "Main window requirement", Description = "The twin's", SortOrder = 1, Type = new RequirementType() });
             frmProjectManagement main = new frmProjectManagement();
             bool errorShown = false;
             Ui.WhileModal(() => Ui.AnswerLogin("wrong"),
@@ -49,6 +52,9 @@ namespace TestAutomation.Tests
             testCases.SelectedIndex = 0;
             Assert.Equal("Open", Ui.Find<ListBox>(main, "_lbSteps").Items.Cast<TestCaseStep>().Single().Name);
             Assert.Equal("First run", Ui.Find<ListBox>(main, "_lbRuns").Items.Cast<TestCaseRun>().Single().Description);
+            choose(main, twin.Project);
+            requirements.SelectedItem = "1.  Main window requirement";
+            Assert.Contains("The twin's", Ui.Find<RichTextBox>(main, "_rtxtRequirement").Text);
 
             choose(main, new ProjectCollection().ListOfProjects.Single(p => p.Name == "First Project"));
             Assert.Empty(Ui.Find<ListBox>(main, "_lbSteps").Items);

@@ -10,7 +10,7 @@ namespace TestAutomation.Tests
         [Fact]
         public void AJoinClauseIsSplitIntoItsTablesAndColumns()
         {
-            JoinClause join = new JoinClause("JOIN testuser_project ON testuser.id=testuser_project.testuser_fk");
+            JoinClause join = new JoinClause("JOIN testuser_project ON testuser.id = testuser_project.testuser_fk");
             Assert.True(join.ValidJoinStatement);
             Assert.Equal(new[] { "TESTUSER_PROJECT", "TESTUSER_FK", "TESTUSER", "ID" },
                          new[] { join.NewTable, join.NewTableColumn, join.ExistingTable, join.ExistingTableColumn });
@@ -24,8 +24,8 @@ namespace TestAutomation.Tests
         {
             Assert.Empty(new WhereClauseList(null, "project").ListOfClauses);
             Assert.Equal(new[] { new WhereClause("isactive=1", "project") }, new WhereClauseList("isactive=1", "project").ListOfClauses);
-            WhereClauseList pieces = new WhereClauseList("name='a' and isactive=1 AND name='a' AND isactive=1", "project");
-            Assert.Equal(new[] { "NAME='A' ", "ISACTIVE=1 ", "ISACTIVE=1" }, pieces.ListOfClauses.Select(c => c.Clause));
+            WhereClauseList pieces = new WhereClauseList("brand='a' and isactive=1 AND brand='a' AND isactive=1", "project");
+            Assert.Equal(new[] { "brand='a' ", "isactive=1 ", "isactive=1" }, pieces.ListOfClauses.Select(c => c.Clause));
             Assert.All(pieces.ListOfClauses, c => Assert.Equal("project", c.ParentTable));
         }
     }

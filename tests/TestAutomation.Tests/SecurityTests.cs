@@ -23,7 +23,7 @@ namespace TestAutomation.Tests
             Assert.True(admin.HasPrivilege("administrator"));
             Assert.False(admin.HasPrivilege("no such privilege"));
             Assert.Contains(admin.ViewableProjects.ListOfProjects, p => p.Name == "First Project");
-            Assert.False(new Security().Login("admin", "wrong"));
+            Assert.False(admin.Login("admin", "wrong"));
         }
 
         [Fact]

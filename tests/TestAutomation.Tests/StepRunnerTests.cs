@@ -36,7 +36,7 @@ namespace TestAutomation.Tests
             Assert.True(new CurrentScreenLogger(step(";;"), 0, ui).Run());
             Assert.True(new ButtonClicker(step("OK"), 0, ui).Run());
             Assert.True(clicked);
-            Assert.True(new ButtonClicker(step("Missing"), 0, ui).Run());
+            Assert.False(new ButtonClicker(step("Missing"), 0, ui).Run());
             string log = File.ReadAllText("AutomationLog.txt");
             Assert.Contains("] Current screen: Screen Under Test", log);
             Assert.Contains("Unable to Click Button in step 0", log);

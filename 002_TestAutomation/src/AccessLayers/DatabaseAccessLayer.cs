@@ -345,9 +345,9 @@ namespace TestAutomation.AccessLayers
         }
 
         /// <summary>
-        /// Counts one column plus each comma before the first upper-case "FROM". For example
+        /// Counts one column plus each comma before the first "FROM" in any case. For example
         /// "SELECT a, b, c FROM t" gives 3. Commas inside function calls are counted too. Any query
-        /// other than SELECT GETDATE() must contain upper-case "FROM", or Substring throws
+        /// other than SELECT GETDATE() must contain "FROM", or Substring throws
         /// ArgumentOutOfRangeException.
         /// </summary>
         private int getColumnCountOfQuery(string query)
@@ -355,7 +355,7 @@ namespace TestAutomation.AccessLayers
             int returnValue = 1;
             if (query.ToUpper() == "SELECT GETDATE()")
                 return 1;
-            int fromPosition = query.IndexOf("FROM");
+            int fromPosition = query.ToUpper().IndexOf("FROM");
             string subMatch = query.Substring(0, fromPosition);
             foreach (char t in subMatch)
             {

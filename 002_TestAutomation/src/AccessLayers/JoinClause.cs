@@ -66,7 +66,8 @@ namespace TestAutomation.AccessLayers
                 string[] tableResult = Regex.Split(splitResult[1], "=");
                 foreach (string tempString in tableResult)
                 {
-                    string[] userResult = tempString.Split('.');
+                    // Spaces around the equals sign are dropped before the table is compared.
+                    string[] userResult = tempString.Trim().Split('.');
                     if (userResult[0].ToUpper() == _newTable.ToUpper())
                     {
                         _newTableColumn = userResult[1].ToUpper();

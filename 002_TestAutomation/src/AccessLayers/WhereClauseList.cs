@@ -70,9 +70,9 @@ namespace TestAutomation.AccessLayers
             }
             else
             {
-                // Splitting on "AND " keeps the space before it, so each piece except the last
-                // ends with a space, and all pieces are upper case.
-                string[] splitClause = Regex.Split(_clause.ToUpper(), "AND ");
+                // Splitting on the whole word "AND " in any case keeps the space before it, so each
+                // piece except the last ends with a space; the pieces keep their case.
+                string[] splitClause = Regex.Split(_clause, @"\bAND ", RegexOptions.IgnoreCase);
 
                 foreach (string whereClause in splitClause)
                 {

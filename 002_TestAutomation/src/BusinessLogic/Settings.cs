@@ -91,9 +91,9 @@ namespace TestAutomation.BusinessLogic
          if( UsesExchange == true )
             useExchange       = 1;
 
-         // The update has no WHERE clause, so it overwrites every settings row. The debug value is
-         // not saved. Exchange is written as 0 or 1.
-         _databaseAccessLayer.ExecuteModificationQuery( "UPDATE settings SET emailserver='" + escape( _emailServer ) + "', emaillogin='" + escape( _emailLogin ) 
+         // The update has no WHERE clause, so it overwrites every settings row. Exchange is
+         // written as 0 or 1.
+         _databaseAccessLayer.ExecuteModificationQuery( "UPDATE settings SET debug='" + escape( _debugValue ) + "', emailserver='" + escape( _emailServer ) + "', emaillogin='" + escape( _emailLogin ) 
                                                         + "', emailpassword='" + escape( _emailPassword ) + "', usesexchange='"+ useExchange + "'" );
       }
 

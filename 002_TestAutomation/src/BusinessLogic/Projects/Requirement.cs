@@ -35,16 +35,18 @@ namespace TestAutomation.BusinessLogic.Projects
                 //
                 // For example:     5.  New Requirement<newline>
                 //
-                SortOrder = int.Parse(Regex.Split(inputText, ".  ")[0]);
+                SortOrder = int.Parse(Regex.Split(inputText, @"\.  ")[0]);
 
                 // Requirement names are not allowed to have a newline, so we have to remove it
-                Name = Regex.Split(inputText, ".  ")[1].Replace("\r\n", string.Empty);
+                Name = Regex.Split(inputText, @"\.  ")[1].Replace("\r\n", string.Empty);
 
                 // Requirement names are not unique, so the sort order together with the name
-                // is used to get the id of the object the list box item was based on
+                // and the parent project is used to get the id of the object the list box item
+                // was based on
                 this.ID = int.Parse(_databaseAccessLayer.GetQueryResultsAsString(
                     "SELECT top 1 id FROM requirement WHERE sortorder='" +
-                        this.SortOrder + "' AND name='" + GetCorrectedUserInput(this.Name) + "'"));
+                        this.SortOrder + "' AND name='" + GetCorrectedUserInput(this.Name) +
+                        "' AND project_fk='" + _project.ID + "'"));
                 this.Description = _databaseAccessLayer.GetQueryResultsAsString(
                     "SELECT description FROM requirement WHERE id='" + this.ID + "'");
             }

@@ -91,6 +91,8 @@ namespace TestAutomation.BusinessLogic.Security
         {            
             _username = username;
             _password = password;
+            // A login that fails after an earlier one succeeded leaves the user logged out.
+            _isLoggedIn = false;
 
             if (int.Parse(_databaseAccessLayer.GetQueryResultsAsString("SELECT COUNT(*) FROM testuser WHERE username='" + EscapeSqlValue(username) + "' AND password='" + EscapeSqlValue(_cryptor.Encrypt(_password, true)) + "'")) > 0)
             {

@@ -55,14 +55,16 @@ namespace TestAutomation.Controls.Panels
                 _editorTextBox.BackColor = System.Drawing.Color.MintCream;
                 setHandlersForTextBox();
 
-                // A null description leaves the box empty, so saving then replaces the name with
-                // the default.
+                // A null description shows the name and the separator alone, so saving keeps
+                // the name.
                 if (_selectedStep.StepDescription != null)
                 {
                     if (_selectedStep.Name == String.Empty)
                         _selectedStep.Name = "Test Case Step For [" + _selectedStep.Test.Name + "]";
                     _editorTextBox.Text = _selectedStep.Name + _nameDescriptionSeparator + _selectedStep.StepDescription;
                 }
+                else
+                    _editorTextBox.Text = _selectedStep.Name + _nameDescriptionSeparator;
 
                 _editorTextBox.Size = this.Size;
                 _editorTextBox.Location = this.Location;

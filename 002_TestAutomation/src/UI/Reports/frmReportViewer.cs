@@ -64,6 +64,8 @@ namespace TestAutomation.UI.Reports
          }
 
          crystalReportViewer1.ReportSource = rptDoc;
+         // The report is closed with the viewer, which releases what the engine holds for it.
+         FormClosed += delegate { rptDoc.Close(); };
       }
 
       /// <summary>

@@ -27,16 +27,17 @@ namespace TestAutomation.Utilities.Emailers
                 using (MailMessage mailMsg = new MailMessage(_fromName + "<" + _fromEmailAddress + ">", ToEmailAddress, _subject, _body))
                 {
                     mailMsg.IsBodyHtml = false;
-                    SmtpClient smtp = new SmtpClient(_settings.EmailServer);
-                    smtp.DeliveryMethod = SmtpDeliveryMethod.Network; 
-                    // Only the part of the login before "@" is sent as the user name; a login
-                    // without "@" is used whole.
-                    NetworkCredential credentials = new NetworkCredential(_settings.EmailLogin.Split('@')[0], _password);
-                    // The explicit login is what is used; Mono's SmtpClient takes no default
-                    // credentials.
-                    smtp.Credentials = credentials;
-                    smtp.Send(mailMsg);
-                    
+                    using (SmtpClient smtp = new SmtpClient(_settings.EmailServer))
+                    {
+                        smtp.DeliveryMethod = SmtpDeliveryMethod.Network; 
+                        // Only the part of the login before "@" is sent as the user name; a login
+                        // without "@" is used whole.
+                        NetworkCredential credentials = new NetworkCredential(_settings.EmailLogin.Split('@')[0], _password);
+                        // The explicit login is what is used; Mono's SmtpClient takes no default
+                        // credentials.
+                        smtp.Credentials = credentials;
+                        smtp.Send(mailMsg);
+                    }
                 }
             }
             catch (Exception ex)

@@ -28,8 +28,8 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros
 
         /// <summary>
         /// With an owner, this loads that job's active macros together with the per-job columns.
-        /// Without one, it loads all active macros. Rows are ordered by macro.sortorder even when
-        /// SortOrder comes from job_macro. A JobMacroID of 0 marks a macro not tied to a job.
+        /// Without one, it loads all active macros. Rows are ordered by the SortOrder they are loaded
+        /// with, the job's own for a job. A JobMacroID of 0 marks a macro not tied to a job.
         /// </summary>
         private void loadMacros()
         {
@@ -48,7 +48,7 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros
 					"JOIN job ON job_macro.job_fk=job.id " +
 					"WHERE job.id='" + _owner.ID + "' " +	
 					"AND macro.isactive=1 " +
-					"ORDER BY macro.sortorder");
+					"ORDER BY job_macro.sortorder");
             }
             else
             {

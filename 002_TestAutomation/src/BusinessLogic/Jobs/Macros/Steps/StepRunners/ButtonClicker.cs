@@ -30,8 +30,9 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros.Steps.StepRunners
          else
          {
             Logger.Log( "Unable to Click Button in step " + _step.ID + ".  Unable to find button" );
+            // A button that cannot be found fails the step.
+            return false;
          }
-         // A button that cannot be found is logged but never fails the step.
          return true;
       }
 
