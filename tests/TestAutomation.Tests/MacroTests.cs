@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Windows.Forms;
 using TestAutomation.AccessLayers;
@@ -136,7 +137,7 @@ namespace TestAutomation.Tests
             }
             finally
             {
-                database.ExecuteModificationQuery("DELETE FROM job WHERE id=" + job.ID);
+                database.ExecuteModificationQuery("DELETE FROM job WHERE id=@id", new ArrayList { "@id", job.ID });
             }
         }
     }

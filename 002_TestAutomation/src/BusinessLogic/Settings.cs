@@ -1,5 +1,6 @@
 using System.Data;
 using System;
+using System.Collections;
 using TestAutomation.AccessLayers;
 using System.Data.Sql;
 
@@ -93,8 +94,9 @@ namespace TestAutomation.BusinessLogic
 
          // The update has no WHERE clause, so it overwrites every settings row. Exchange is
          // written as 0 or 1.
-         _databaseAccessLayer.ExecuteModificationQuery( "UPDATE settings SET debug='" + escape( _debugValue ) + "', emailserver='" + escape( _emailServer ) + "', emaillogin='" + escape( _emailLogin ) 
-                                                        + "', emailpassword='" + escape( _emailPassword ) + "', usesexchange='"+ useExchange + "'" );
+         _databaseAccessLayer.ExecuteModificationQuery( "UPDATE settings SET debug=@debug, emailserver='" + escape( _emailServer ) + "', emaillogin='" + escape( _emailLogin ) 
+                                                        + "', emailpassword='" + escape( _emailPassword ) + "', usesexchange='"+ useExchange + "'",
+                                                        new ArrayList { "@debug", _debugValue ?? string.Empty } );
       }
 
       private static string escape( string value )

@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Linq;
 using System.Text.RegularExpressions;
 
@@ -43,10 +44,10 @@ namespace TestAutomation.BusinessLogic.Projects
                 // Requirement names are not unique, so the sort order together with the name
                 // and the parent project is used to get the id of the object the list box item
                 // was based on
-                this.ID = int.Parse(_databaseAccessLayer.GetQueryResultsAsString(
+                this.ID = int.Parse(_databaseAccessLayer.GetQueryResultsAsDataTable(
                     "SELECT top 1 id FROM requirement WHERE sortorder='" +
-                        this.SortOrder + "' AND name='" + GetCorrectedUserInput(this.Name) +
-                        "' AND project_fk='" + _project.ID + "'"));
+                        this.SortOrder + "' AND name='" + GetCorrectedUserInput(this.Name) + "' AND project_fk=@project",
+                    new ArrayList { "@project", _project.ID }).Rows[0][0].ToString());
                 this.Description = _databaseAccessLayer.GetQueryResultsAsString(
                     "SELECT description FROM requirement WHERE id='" + this.ID + "'");
             }
