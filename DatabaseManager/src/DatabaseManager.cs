@@ -291,7 +291,7 @@ namespace DatabaseManager
                         else if (name.ToUpper() == "VERSION")
                         {
                             version = reader.Value;
-                            DatabaseModification modification = new DatabaseModification(commandValue, version, _user, _password, _server, _database);
+                            new DatabaseModification(commandValue, version, _user, _password, _server, _database);
                             // Resets both values so the next entry starts empty.
                             version = String.Empty;
                             commandValue = String.Empty;

@@ -387,7 +387,7 @@ namespace TestAutomation.AccessLayers
             }
             catch (Exception ex)
             {
-                throw ex; ;
+                throw ex;
             }
             return returnValue;
         }
@@ -419,7 +419,6 @@ namespace TestAutomation.AccessLayers
         /// </summary>
         private string assembleReaderObjectIntoString(object readerColumn)
         {
-            string returnValue = string.Empty;
             if (readerColumn is DateTime)
             {
                 return ((DateTime) readerColumn).ToString();
