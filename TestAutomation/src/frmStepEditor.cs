@@ -26,7 +26,7 @@ namespace TestAutomation
             }
 
             // A step saved without an argument gets a new one, stored as its first.
-            _argument = _step.Steps.ListOfArguments.Count > 0 ? _step.Steps.ListOfArguments[0] : new StepArgument();
+            _argument = _step.Arguments.ListOfArguments.Count > 0 ? _step.Arguments.ListOfArguments[0] : new StepArgument();
             txtStepName.Text = _step.Name;
             cmbActionType.Text = _step.Type.ToString();
             txtArgument.Text = _argument.ArgumentString;

@@ -77,7 +77,7 @@ namespace TestAutomation.Tests
             Assert.Equal("Noted", ((DefectNote)load("defectnote")[0]).Description);
             Assert.Equal("First run", ((TestCaseRun)load("testcaserun")[0]).Description);
             Assert.Equal("Open", ((TestCaseStep)load("testcasestep")[0]).Name);
-            Assert.Equal(data.Project.ID, ((TestCase)load("testcase")[0]).Project_.ID);
+            Assert.Equal(data.Project.ID, ((TestCase)load("testcase")[0]).Project.ID);
             Assert.Equal(1, ((Requirement)load("requirement")[0]).SortOrder);
             Assert.Contains(load("privilege"), p => p.Name == "Run Macros");
             Assert.Contains(load("systemvalue"), v => v.Name == "Closed");

@@ -55,7 +55,7 @@ namespace TestAutomation.Tests
                 Ui.Find<Button>(manager, "btnSaveStep").PerformClick();
             }
             Assert.Equal(Enum.GetValues(typeof(StepType)).Length, Ui.Find<ListBox>(manager, "lbSteps").Items.Count);
-            var steps = stored(created.ID).ListOfSteps.ListOfSteps.ToDictionary(s => s.Type, s => s.Steps.ListOfArguments.Single().ArgumentString);
+            var steps = stored(created.ID).ListOfSteps.ListOfSteps.ToDictionary(s => s.Type, s => s.Arguments.ListOfArguments.Single().ArgumentString);
             Assert.Equal(Enum.GetNames(typeof(StepType)), steps.Keys.Select(type => type.ToString()));
             Assert.Equal("a;b;c", steps[StepType.ModifyControl]);
             Assert.Equal("a;b;c", steps[StepType.EnsureScreenTitle]);

@@ -13,7 +13,7 @@ namespace TestAutomation.Tests
         private static Step step(string argument)
         {
             Step step = new Step(null);
-            step.Steps.ListOfArguments.Add(new StepArgument { ArgumentString = argument });
+            step.Arguments.ListOfArguments.Add(new StepArgument { ArgumentString = argument });
             return step;
         }
 

@@ -23,7 +23,7 @@ namespace TestAutomation.Tests
             members.Add(new Requirement(Project) { Name = name + " requirement", Description = "It's described", SortOrder = 1, Type = new RequirementType() });
             Defect = new Defect(Project, null) { Name = name + " defect", Description = "Broken" };
             members.Add(Defect);
-            TestCase = new TestCase { Name = name + " test case", Project_ = Project };
+            TestCase = new TestCase { Name = name + " test case", Project = Project };
             members.Add(TestCase);
             Step = new TestCaseStep(TestCase) { Name = "Open", StepDescription = "Open the screen" };
             members.Add(Step);

@@ -64,18 +64,18 @@ namespace TestAutomation.AccessLayers
                 string[] splitResult = Regex.Split(_joinStatement.ToUpper(), " ON ");
                 _newTable = splitResult[0].Replace("JOIN ", "").Trim();
                 string[] tableResult = Regex.Split(splitResult[1], "=");
-                foreach (string tempString in tableResult)
+                foreach (string columnReference in tableResult)
                 {
                     // Spaces around the equals sign are dropped before the table is compared.
-                    string[] userResult = tempString.Trim().Split('.');
-                    if (userResult[0].ToUpper() == _newTable.ToUpper())
+                    string[] tableAndColumn = columnReference.Trim().Split('.');
+                    if (tableAndColumn[0].ToUpper() == _newTable.ToUpper())
                     {
-                        _newTableColumn = userResult[1].ToUpper();
+                        _newTableColumn = tableAndColumn[1].ToUpper();
                     }
                     else
                     {
-                        _existingTable = userResult[0].ToUpper();
-                        _existingTableColumn = userResult[1].ToUpper();
+                        _existingTable = tableAndColumn[0].ToUpper();
+                        _existingTableColumn = tableAndColumn[1].ToUpper();
                     }
                 }
             }

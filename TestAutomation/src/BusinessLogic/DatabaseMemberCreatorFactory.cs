@@ -95,7 +95,7 @@ namespace TestAutomation.BusinessLogic
                 newTestCase.ID = Int32.Parse(row["id"].ToString());
                 newTestCase.IsActive = Boolean.Parse(row["isActive"].ToString());
                 newTestCase.Name = newTestCase.GetCorrectedDatabaseData(row["Name"].ToString());
-                newTestCase.Project_ = parentProject;
+                newTestCase.Project = parentProject;
                 // TestCaseType is given its test case first, then its TypeID from testtype_fk.
                 newTestCase.TestType = new TestCaseType(newTestCase);
                 newTestCase.TestType.TypeID = int.Parse(row["testtype_fk"].ToString());

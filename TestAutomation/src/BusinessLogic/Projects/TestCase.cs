@@ -16,7 +16,7 @@ namespace TestAutomation.BusinessLogic.Projects
             _testType = new TestCaseType(this);
         }
 
-        public Project Project_
+        public Project Project
         {
             get { return _project; }
             set { _project = value; }

@@ -15,14 +15,14 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros.Steps
         private Macro _parentMacro;
         private int _sortOrder;
         private StepType _type;
-        private StepArgumentCollection _steps;
+        private StepArgumentCollection _arguments;
 
         public Step(Macro parentMacro)
         {
             _databaseAccessLayer = new DatabaseAccessLayer();
             _parentMacro = parentMacro;
             _name = string.Empty;
-            _steps = new StepArgumentCollection();
+            _arguments = new StepArgumentCollection();
         }
 
         public int ID
@@ -58,10 +58,10 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros.Steps
         /// <summary>
         /// The step's arguments.
         /// </summary>
-        public StepArgumentCollection Steps
+        public StepArgumentCollection Arguments
         {
-            get { return _steps; }
-            set { _steps = value; }
+            get { return _arguments; }
+            set { _arguments = value; }
         }
 
         /// <summary>
@@ -71,7 +71,7 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros.Steps
         {
             get
             {
-                string argument = _steps.ListOfArguments.Count > 0 ? ": " + _steps.ListOfArguments[0].ArgumentString : "";
+                string argument = _arguments.ListOfArguments.Count > 0 ? ": " + _arguments.ListOfArguments[0].ArgumentString : "";
                 return _name + "  [" + _type + argument + "]";
             }
         }
@@ -99,8 +99,8 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros.Steps
             }
             else
                 _databaseAccessLayer.ExecuteModificationQuery("UPDATE stepargument SET argumentstring=@argument, argumentorder=@order WHERE id=@id", values);
-            if (!_steps.ListOfArguments.Contains(argument))
-                _steps.ListOfArguments.Add(argument);
+            if (!_arguments.ListOfArguments.Contains(argument))
+                _arguments.ListOfArguments.Add(argument);
         }
 
         /// <summary>

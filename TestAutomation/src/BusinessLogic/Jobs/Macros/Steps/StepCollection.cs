@@ -28,7 +28,7 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros.Steps
                 step.Name = row["name"].ToString();
                 step.Type = (StepType)int.Parse(row["steptype"].ToString());
                 step.SortOrder = int.Parse(row["sortorder"].ToString());
-                step.Steps = new StepArgumentCollection(step);
+                step.Arguments = new StepArgumentCollection(step);
                 _listOfSteps.Add(step);
             }
         }

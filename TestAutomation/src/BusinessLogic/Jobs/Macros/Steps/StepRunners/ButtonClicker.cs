@@ -17,14 +17,14 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros.Steps.StepRunners
       {
          _uiAccessLayer = uiAccess;
          _waitTimeAfterOpening = waitTimeAfterOpening;
-         _arguments = step.Steps.ListOfArguments[0].ArgumentString.Split( ';' );
+         _arguments = step.Arguments.ListOfArguments[0].ArgumentString.Split( ';' );
          _step = step;
       }
 
       public bool Run()
       {
          // Passes the whole unsplit argument string as the button identifier.
-         if( _uiAccessLayer.ClickButton( _step.Steps.ListOfArguments[0].ArgumentString ) )
+         if( _uiAccessLayer.ClickButton( _step.Arguments.ListOfArguments[0].ArgumentString ) )
             Thread.Sleep( _waitTimeAfterOpening );
 
          else

@@ -17,7 +17,7 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros.Steps.StepRunners
          _uiAccessLayer = uiAccess;
          _waitTimeAfterOpening = waitTimeAfterOpening;
          // Expects three semicolon-separated fields; fewer make Run throw an index error.
-         _arguments = step.Steps.ListOfArguments[0].ArgumentString.Split( ';' );
+         _arguments = step.Arguments.ListOfArguments[0].ArgumentString.Split( ';' );
          _step = step;
       }
 

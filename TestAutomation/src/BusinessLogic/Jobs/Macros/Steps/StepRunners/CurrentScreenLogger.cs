@@ -21,7 +21,7 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros.Steps.StepRunners
             _uiAccessLayer = uiAccess;
             _waitTimeAfterOpening = waitTimeAfterOpening;
             // Throws if the step has no arguments.
-            _arguments = step.Steps.ListOfArguments[0].ArgumentString.Split(';');
+            _arguments = step.Arguments.ListOfArguments[0].ArgumentString.Split(';');
             _step = step;
         }
 

@@ -19,7 +19,7 @@ namespace TestAutomation.BusinessLogic.Jobs.Macros.Steps.StepRunners
          _waitTimeAfterOpening = waitTimeAfterOpening;
          // Arguments are semicolon-separated as title;behaviour;key, and only the first argument
          // of the step is used.
-         _arguments = step.Steps.ListOfArguments[0].ArgumentString.Split( ';' );
+         _arguments = step.Arguments.ListOfArguments[0].ArgumentString.Split( ';' );
          _step = step;
       }
 
