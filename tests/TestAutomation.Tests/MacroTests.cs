@@ -121,7 +121,7 @@ namespace TestAutomation.Tests
         public void AJobListsItsMacrosInItsOwnOrder()
         {
             DatabaseAccessLayer database = new DatabaseAccessLayer();
-            database.ExecuteModificationQuery("INSERT INTO job(name) VALUES ('Ordered job')");
+            database.ExecuteModificationQuery("INSERT INTO job(name) VALUES (@name)", new ArrayList { "@name", "Ordered job" });
             LinqJob job = new LinqJob { ID = database.IdentityValueOfInsert };
             try
             {
